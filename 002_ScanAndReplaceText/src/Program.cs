@@ -62,11 +62,10 @@ namespace ScanAndReplaceText
                 // empty LogPath setting fall back to the default folder.
                 if (_logPath == null || _logPath.Any() == false)
                 {
-                    _logPath = @"C:\TalraTo\Logs";
+                    _logPath = @"C:\TalraTo\Logs\";
                 }
-                // The file name is appended with no separator. LogPath must end in a backslash,
-                // otherwise the name is glued onto the last folder, e.g.
-                // "C:\TalraTo\LogsSRTLog.log".
+                // The file name is appended with no separator, so LogPath ends in a backslash,
+                // e.g. "C:\TalraTo\Logs\SRTLog.log".
                 Log.TaskLogPath = _logPath + "SRTLog.log";
                 Log.OpenLogger();
                 Log.LogWrite("Begin log session...");
