@@ -31,6 +31,10 @@ namespace DevOpsTools.Tests
 
                 Assert.Contains("Updated...", run.Run("-filePath:app.config -searchFor:old -replaceWith:new"));
                 Assert.Equal("<a x=\"new\">new</a>", run.Read("app.config"));
+
+                // A "$" in the replacement is written as it stands.
+                run.Run("-filePath:app.config -searchFor:new -replaceWith:p$0w$$");
+                Assert.Equal("<a x=\"p$0w$$\">p$0w$$</a>", run.Read("app.config"));
             }
         }
 
@@ -57,13 +61,15 @@ namespace DevOpsTools.Tests
             {
                 run.ResetConfigFilesEntry("UserPortal", "UserPortal/Web.config;connectionStrings");
                 run.Write("UserPortal/Web.config.20240101-10.00.00.0000.bak",
-                          string.Format(WebConfig, "s", "true", "Data Source=OLD;Initial Catalog=X"));
+                          string.Format(WebConfig, "s", "true", "Data Source=OLD;Initial Catalog=X")
+                              .Replace("  </connectionStrings>", "    <add name=\"Reports\" connectionString=\"Data Source=R\" />\n  </connectionStrings>"));
                 run.Write("UserPortal/Web.config", string.Format(WebConfig, "s", "false", "Data Source=NEW;Initial Catalog=Y;Encrypt=True"));
 
                 run.Run("-restoreConfigFileSections -filePath:UserPortal/Web.config");
 
                 string restored = run.Read("UserPortal/Web.config");
                 Assert.Contains("connectionString=\"Data Source=OLD;Initial Catalog=X;Encrypt=True\"", restored);
+                Assert.Contains("<add name=\"Reports\" connectionString=\"Data Source=R\" />", restored);
                 Assert.Contains("<add key=\"EnhancedMfsApiEnabled\" value=\"true\" />", restored);
             }
         }
@@ -78,6 +84,7 @@ namespace DevOpsTools.Tests
                 run.ResetConfigFilesEntry("RSEmailConfiguration", "rs/rsreportserver.config;Extensions@Extension@Name@Report Server Email");
                 run.Write("rs/rsreportserver.config.20240101-10.00.00.0000.bak", string.Format(report, "a", "older"));
                 run.Write("rs/rsreportserver.config.20240301-09.00.00.0000.bak", string.Format(report, "b", "newest"));
+                run.Write("rs/zz.config.20240401-09.00.00.0000.bak", string.Format(report, "c", "another file's"));
                 run.Write("rs/rsreportserver.config", string.Format(report, "new", "new"));
 
                 run.Run("-restoreConfigFileSections -filePath:rs/rsreportserver.config");
@@ -180,7 +187,7 @@ namespace DevOpsTools.Tests
         {
             using (var run = new ScanAndReplaceTextRun())
             {
-                run.AppSetting("ConfigFiles", "a.config;sub/b.config");
+                run.AppSetting("ConfigFiles", "a.config;missing.config;sub/b.config");
                 run.AppSetting("SearchFor", "SQL2008");
                 run.AppSetting("ReplaceWith", "SR_SQLSRVR_2019");
                 run.Write("a.config", "SQL2008");
@@ -203,18 +210,29 @@ namespace DevOpsTools.Tests
 
                 run.Run("-filePath:app.config -searchFor:a -replaceWith:b");
                 run.Run("-filePath:missing.config -searchFor:a -replaceWith:b");
+                run.ResetConfigFilesEntry("Broken", "broken.config;connectionStrings");
+                run.Write("broken.config.20240101-10.00.00.0000.bak", "<configuration />");
+                run.Write("broken.config", "<configuration>");
+                run.Run("-restoreConfigFileSections -filePath:broken.config");
 
                 string log = run.Read("logs/SRTLog.log");
-                Assert.Equal(2, Regex.Matches(log, "Begin log session").Count);
-                Assert.Equal(2, Regex.Matches(log, "Exit log session").Count);
+                Assert.Equal(3, Regex.Matches(log, "Begin log session").Count);
+                Assert.Equal(3, Regex.Matches(log, "Exit log session").Count);
                 Assert.Contains("'missing.config'" + Environment.NewLine + "DOES NOT EXIST", log);
-                Assert.Matches(@"Scan and Replace failed\.\.\. \s+Exception Details:\s+Exception Type: FileNotFoundException", log);
+                Assert.Matches(@"Exception Details:\s+Exception Type: XmlException", log);
                 Assert.False(File.Exists(run.PathOf("missing.config")));
 
                 // An empty LogPath falls back to the default folder, C:\TalraTo\Logs\ (one file name under Mono).
                 run.AppSetting("LogPath", string.Empty);
                 run.Run(string.Empty);
                 Assert.True(File.Exists(run.PathOf(@"C:\TalraTo\Logs\SRTLog.log")));
+
+                // An error closes the log; later writes are dropped, not thrown.
+                Log.TaskLogPath = run.PathOf("direct/SRTLog.log");
+                Log.OpenLogger();
+                Log.LogError("closed by an error");
+                Log.LogWrite("after the error");
+                Assert.DoesNotContain("after the error", run.Read("direct/SRTLog.log"));
             }
         }
 
@@ -239,11 +257,12 @@ namespace DevOpsTools.Tests
         [Fact]
         public void Arguments_Forms()
         {
-            var arguments = new Arguments(new[] { "-a:b:c", "--e=f", "/g", "h i", "-switch", "-q", "\"quoted\"", "-a:second", "-last" });
+            var arguments = new Arguments(new[] { "-a:b:c", "--e=f", "/g", "h i", "-path", "C:\\dir", "-switch", "-q", "\"quoted\"", "-a:second", "-last" });
 
             Assert.Equal("b:c", arguments["A"]);
             Assert.Equal("f", arguments["e"]);
             Assert.Equal("h i", arguments["g"]);
+            Assert.Equal("C:\\dir", arguments["path"]);
             Assert.Equal("true", arguments["switch"]);
             Assert.Equal("quoted", arguments["q"]);
             Assert.Equal("true", arguments["last"]);

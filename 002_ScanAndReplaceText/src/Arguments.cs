@@ -10,9 +10,9 @@ namespace ScanAndReplaceText
         public Arguments(string[] Args)
         {
             Parameters = new StringDictionary();
-            // Any '=' or ':' splits, even without a leading dash, so "C:\dir" as a bare value
-            // becomes two or three pieces and is read as a parameter, not a value.
-            Regex regexSplitCharacters = new Regex("^-{1,2}|^/|=|:", RegexOptions.IgnoreCase | RegexOptions.Compiled);
+            // '=' or ':' splits only after a leading dash or slash, so a bare value such as
+            // "C:\dir" stays one piece and is read as a value.
+            Regex regexSplitCharacters = new Regex("^-{1,2}|^/|(?<=^(?:-{1,2}|/)[^=:]*)[=:]", RegexOptions.IgnoreCase | RegexOptions.Compiled);
             Regex regexRemoveQuotes    = new Regex("^['\"]?(.*?)['\"]?$", RegexOptions.IgnoreCase | RegexOptions.Compiled);
 
             string currentArg = null;

@@ -19,17 +19,17 @@ namespace ScanAndReplaceText
         {
             get
             {
-                // Year, month and day come first through reordered placeholders. Each part reads
-                // DateTime.Now separately, so parts can straddle a tick boundary. Example:
-                // 2024-03-05 09:07:02.0045 ==>.
+                // Year, month and day come first through reordered placeholders. Every part comes
+                // from one reading of the clock. Example: 2024-03-05 09:07:02.0045 ==>.
+                DateTime now = DateTime.Now;
                 string currentDateTime = string.Format("{3:00}-{4:00}-{5:00} {0:00}:{1:00}:{2:00}.{6:0000} ==> ",
-                                                       DateTime.Now.TimeOfDay.Hours,
-                                                       DateTime.Now.TimeOfDay.Minutes,
-                                                       DateTime.Now.TimeOfDay.Seconds,
-                                                       DateTime.Now.Year,
-                                                       DateTime.Now.Month,
-                                                       DateTime.Now.Day,
-                                                       DateTime.Now.TimeOfDay.Milliseconds);
+                                                       now.TimeOfDay.Hours,
+                                                       now.TimeOfDay.Minutes,
+                                                       now.TimeOfDay.Seconds,
+                                                       now.Year,
+                                                       now.Month,
+                                                       now.Day,
+                                                       now.TimeOfDay.Milliseconds);
 
                 _currentDateTime = currentDateTime;
                 return currentDateTime;
@@ -100,8 +100,7 @@ namespace ScanAndReplaceText
         public static void LogError(string error)
         {
             LogWrite(error);
-            // Any error closes the log, so a later LogWrite on the closed writer throws
-            // ObjectDisposedException.
+            // Any error closes the log, so later LogWrite calls write nothing.
             CloseLogger();
         }
 
@@ -122,6 +121,7 @@ namespace ScanAndReplaceText
         {
             if (_installationLog != null)
                 _installationLog.Close();
+            _installationLog = null;
         }
     }
 }

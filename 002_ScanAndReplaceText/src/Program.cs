@@ -385,9 +385,9 @@ namespace ScanAndReplaceText
 
                 try
                 {
-                    // Every *.bak in the config file's folder is a candidate, including backups of
-                    // other config files kept alongside it.
-                    List<FileInfo> fileBackupItems = new DirectoryInfo(new FileInfo(_inputFilePath).DirectoryName).GetFiles("*.bak").ToList();
+                    // Only this file's backups, "<file name>.<stamp>.bak", are candidates; backups of
+                    // other config files kept alongside it are not.
+                    List<FileInfo> fileBackupItems = new DirectoryInfo(new FileInfo(_inputFilePath).DirectoryName).GetFiles(new FileInfo(_inputFilePath).Name + ".*.bak").ToList();
                     Log.LogWrite(string.Format("Count of backup files: '{0}'", fileBackupItems.Count));
 
                     if (!fileBackupItems.Any())
@@ -396,8 +396,7 @@ namespace ScanAndReplaceText
                     }
 
                     // Newest by name, not by file time. This works because backup names embed a
-                    // yyyyMMdd-HH.mm.ss.ffff stamp, which sorts by time when the base file name is
-                    // the same.
+                    // yyyyMMdd-HH.mm.ss.ffff stamp after the same base file name.
                     var backupWebConfigFileLocation = fileBackupItems.OrderByDescending(f => f.Name).First().FullName;
                     ConfigurationSectionExchangeWorker(_inputFilePath, backupWebConfigFileLocation, srtConfigurationObject);
 
@@ -690,7 +689,7 @@ namespace ScanAndReplaceText
                 backupWebConfigSection.Nodes()
                                         .OfType<XElement>()
                                         .Where(x => x.ToString().ToUpper().Contains("CONNECTIONSTRING") &&
-                                            x.ToString().Contains(connectionStringName))
+                                            x.Attributes().Any(a => a.Name.LocalName.ToUpper().Equals("NAME") && a.Value == connectionStringName))
                                         .Attributes()
                                         .Where(a => a.Name.LocalName.ToUpper().Equals("CONNECTIONSTRING")).ToList()[0].Value;
 
@@ -698,9 +697,10 @@ namespace ScanAndReplaceText
                 newWebConfigSection.Nodes()
                                         .OfType<XElement>()
                                         .Where(x => x.ToString().ToUpper().Contains("CONNECTIONSTRING") &&
-                                            x.ToString().Contains(connectionStringName))
+                                            x.Attributes().Any(a => a.Name.LocalName.ToUpper().Equals("NAME") && a.Value == connectionStringName))
                                         .Attributes()
-                                        .Where(a => a.Name.LocalName.ToUpper().Equals("CONNECTIONSTRING")).ToList()[0].Value;
+                                        .Where(a => a.Name.LocalName.ToUpper().Equals("CONNECTIONSTRING")).FirstOrDefault()?.Value
+                                        ?? backupWebConfigSectionsConnectionStringsValue;  // a name the new file lacks keeps the backup value
 
                 var backupWebConfigSectionsConnectionStringsValues = backupWebConfigSectionsConnectionStringsValue.Split(';').ToList();
                 var newWebConfigSectionsConnectionStringsValues = newWebConfigSectionsConnectionStringsValue.Split(';').ToArray();
@@ -740,9 +740,9 @@ namespace ScanAndReplaceText
                             new KeyValuePair<string, string>(existingWebConfigSectionsConnectionStringsValue_HalfValue1,
                                                             existingWebConfigSectionsConnectionStringsValue_HalfValue2);
 
-                        // Keys are compared as exact, case-sensitive text. "Data Source" and "data
-                        // source" count as different keys.
-                        foundKeyMatch = newConfigSectionsConnectionStringsValue.Key.Equals(backupConfigSectionConnectionStringsValue.Key);
+                        // Keys are compared trimmed and ignoring case, as connection strings read
+                        // them. "Data Source" and " data source" count as the same key.
+                        foundKeyMatch = newConfigSectionsConnectionStringsValue.Key.Trim().Equals(backupConfigSectionConnectionStringsValue.Key.Trim(), StringComparison.OrdinalIgnoreCase);
                         if(foundKeyMatch)
                         {
                             break;
@@ -769,7 +769,7 @@ namespace ScanAndReplaceText
                     backupWebConfigSection.Nodes()
                                           .OfType<XElement>()
                                           .Where(x => x.ToString().ToUpper().Contains("CONNECTIONSTRING") &&
-                                                      x.ToString().Contains(connectionStringName))
+                                                      x.Attributes().Any(a => a.Name.LocalName.ToUpper().Equals("NAME") && a.Value == connectionStringName))
                                           .Attributes()
                                           .Where(a => a.Name.LocalName.ToUpper().Equals("CONNECTIONSTRING")).ToList();
 
@@ -792,11 +792,11 @@ namespace ScanAndReplaceText
                 {
                     try
                     {
-                        // Keys are compared case-sensitively on the text before the first "=". A
-                        // backup item whose key is an empty string also counts as "not found".
+                        // Keys are compared trimmed and ignoring case on the text before the first
+                        // "=". A backup item whose key is an empty string also counts as "not found".
                         var newItemExists = backupWebConfigSection.FirstOrDefault(oldItem => oldItem.Split('=')[0]
-                                                    .ToString(CultureInfo.InvariantCulture)
-                                                    .Equals(newItem.Split('=')[0].ToString(CultureInfo.InvariantCulture)));
+                                                    .ToString(CultureInfo.InvariantCulture).Trim()
+                                                    .Equals(newItem.Split('=')[0].ToString(CultureInfo.InvariantCulture).Trim(), StringComparison.OrdinalIgnoreCase));
 
                         if (string.IsNullOrEmpty(newItemExists))
                         {
@@ -936,9 +936,10 @@ namespace ScanAndReplaceText
                 int step = 0;
                 // The name stamp is yyyyMMdd-HH.mm.ss.ffff. Example: 14:05:09.042 on 3 Feb 2024
                 // gives "20240203-14.05.09.0042", so the names sort in time order.
+                DateTime now = DateTime.Now;
                 var timeMarkers = string.Format("{3:00}{4:00}{5:00}-{0:00}.{1:00}.{2:00}.{6:0000}",
-                    DateTime.Now.TimeOfDay.Hours, DateTime.Now.TimeOfDay.Minutes, DateTime.Now.TimeOfDay.Seconds,
-                    DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, DateTime.Now.TimeOfDay.Milliseconds);
+                    now.TimeOfDay.Hours, now.TimeOfDay.Minutes, now.TimeOfDay.Seconds,
+                    now.Year, now.Month, now.Day, now.TimeOfDay.Milliseconds);
 
                 try
                 {
@@ -1003,13 +1004,12 @@ namespace ScanAndReplaceText
                     return;
                 }
 
-                // A missing file is logged but execution continues. The FileInfo.Attributes access
-                // that follows then throws for the absent file, and the finally block still logs
-                // the exit.
+                // A missing file is logged and skipped; the finally block still logs the exit.
                 if (!File.Exists(filePath))
                 {
                     Log.LogWrite(string.Format("{0}'{1}'{0}DOES NOT EXIST...RUN INSTALL REPAIR TO RETRIEVE THIS FILE", 
                         Environment.NewLine, filePath));
+                    return;
                 }
 
                 Console.WriteLine("Updating: " + filePath);
@@ -1044,11 +1044,10 @@ namespace ScanAndReplaceText
                     if (strresult.Success)
                     {
                         foundSearchForText = true;
-                        // The search is escaped but the replacement is passed through as Regex
-                        // replacement syntax. A "$" in replaceWithText is read as a group
-                        // reference.
+                        // The search is escaped, and so is each "$" in the replacement, so
+                        // replaceWithText is written literally.
                         strFileContent = Regex.Replace(strFileContent,
-                                                        strOldString, replaceWithText);
+                                                        strOldString, replaceWithText.Replace("$", "$$"));
 
                         // StreamWriter truncates the file and writes with its default UTF-8
                         // encoding, whatever encoding the file was read with.

@@ -78,10 +78,10 @@ namespace ScanAndReplaceText
             Log.LogWrite($@"Enter {MethodInfo.GetCurrentMethod().Name}()...");
             try
             {
-                // TARGET_DRIVE may be given as "C" or "C:"; either becomes "C:". A value like "C:"
-                // has no trailing separator, so DirectoryInfo and Path.Combine resolve against the
-                // drive's current directory rather than its root.
-                var drive = TargetDrive.Contains(@":") ? $@"{TargetDrive}" : $@"{TargetDrive}:";
+                // TARGET_DRIVE may be given as "C" or "C:"; either becomes the drive root "C:\", so
+                // DirectoryInfo and Path.Combine resolve against the root, not the drive's current
+                // directory.
+                var drive = TargetDrive.Contains(@":") ? $@"{TargetDrive}{Path.DirectorySeparatorChar}" : $@"{TargetDrive}:{Path.DirectorySeparatorChar}";
                 var backupFileInfo = new FileInfo(backupWebConfigFileLocation);
                 Log.LogWrite($@"Backup file: {backupWebConfigFileLocation}");
 
@@ -113,6 +113,7 @@ namespace ScanAndReplaceText
 
             try
             {
+                EvidenceFileOlderThanBackupFile = false;
                 Log.LogWrite($@"Backup file created: {backupFileInfo.CreationTime.ToString("u")}");
 
                 // Searches only the top level of the target drive root.
@@ -124,9 +125,8 @@ namespace ScanAndReplaceText
                     {
                         Log.LogWrite($@"Evidence file created: {sqlEvidenceFile.CreationTime.ToString("u")}");
 
-                        // A single evidence file older than the backup is enough; the flag is
-                        // never reset to false, so once set by any call it stays true for the life
-                        // of the process.
+                        // A single evidence file older than the backup is enough; the flag starts
+                        // false on each call.
                         if (sqlEvidenceFile.CreationTime.CompareTo(backupFileInfo.CreationTime) < 0)
                         {
                             EvidenceFileOlderThanBackupFile = true;
@@ -235,7 +235,7 @@ namespace ScanAndReplaceText
                         // "SR_SQLEXPR_2019" gives true and "SR_SQLSRVR_2019" gives false.
                         express = instanceNameRegistry.ToUpper()
                                                       .Contains(@"_SQLEXPR_");
-                        var drive = TargetDrive.Contains(@":") ? $@"{TargetDrive}" : $@"{TargetDrive}:";
+                        var drive = TargetDrive.Contains(@":") ? $@"{TargetDrive}{Path.DirectorySeparatorChar}" : $@"{TargetDrive}:{Path.DirectorySeparatorChar}";
                         filename = Path.Combine(drive,
                                                 filenameInfo.Value);
                     }
@@ -280,7 +280,7 @@ namespace ScanAndReplaceText
                     var file = string.Empty;
                     try
                     {
-                        var drive = TargetDrive.Contains(@":") ? $@"{TargetDrive}" : $@"{TargetDrive}:";
+                        var drive = TargetDrive.Contains(@":") ? $@"{TargetDrive}{Path.DirectorySeparatorChar}" : $@"{TargetDrive}:{Path.DirectorySeparatorChar}";
                         // Only one evidence file of the opposite edition is removed per call, the
                         // first existing match, so a drive holding several such files keeps the
                         // others.
@@ -321,8 +321,9 @@ namespace ScanAndReplaceText
                                                      File.Exists(evidenceFileName)))
                     {
                         var content = new StringBuilder();
+                        DateTime now = DateTime.Now;
                         // Milliseconds are padded to four digits, so 7 ms prints as "0007".
-                        content.Append($@"{DateTime.Now.Year:00}-{DateTime.Now.Month:00}-{DateTime.Now.Day:00} {DateTime.Now.TimeOfDay.Hours:00}:{DateTime.Now.TimeOfDay.Minutes:00}:{DateTime.Now.TimeOfDay.Seconds:00}.{DateTime.Now.TimeOfDay.Milliseconds:0000} ==> ");
+                        content.Append($@"{now.Year:00}-{now.Month:00}-{now.Day:00} {now.TimeOfDay.Hours:00}:{now.TimeOfDay.Minutes:00}:{now.TimeOfDay.Seconds:00}.{now.TimeOfDay.Milliseconds:0000} ==> ");
                         content.AppendLine($@"Created {new FileInfo(evidenceFileName).Name} as evidence {(express ? @"SQL Express " : @"SQL Standard ")}installed. " +
                                                         $@"{fileContent}");
                         sw.Write(content.ToString());
@@ -354,7 +355,7 @@ namespace ScanAndReplaceText
                 // Validate all possible instance names for evidence files
                 // Evidence filenames are hardcoded to be in this format: SQL2012_InstalledSQLStandard.txt,
                 // which contain a key-value pair (e.g.; SR_SQLSRVR_2012,InstalledSQLStandard.txt)
-                var targetDrive = TargetDrive.Contains(@":") ? $@"{TargetDrive}" : $@"{TargetDrive}:";
+                var targetDrive = TargetDrive.Contains(@":") ? $@"{TargetDrive}{Path.DirectorySeparatorChar}" : $@"{TargetDrive}:{Path.DirectorySeparatorChar}";
                 // The defaults replace the static setting for the rest of the process, so
                 // CreateSqlInstallEvidenceFile sees them too, but only after this method has run
                 // once.
@@ -545,7 +546,7 @@ namespace ScanAndReplaceText
             catch (Exception ex)
             {
                 var message = $@"Error occurred searching regKey '{registryOpResult.SubKey}' for variable " +
-                              $@"'{registryOpResult.RegistryKeyValue}' does not exist in the Registry." +
+                              $@"'{registryOpResult.RegistryKeyName}' does not exist in the Registry." +
                               $@"{Environment.NewLine}{ErrorHandler.CreateExceptionDetailMessage(ex)}";
                 Log.LogWrite(message);
             }
