@@ -387,7 +387,7 @@ namespace ScanAndReplaceText
                 {
                     // Only this file's backups, "<file name>.<stamp>.bak", are candidates; backups of
                     // other config files kept alongside it are not.
-                    List<FileInfo> fileBackupItems = new DirectoryInfo(new FileInfo(_inputFilePath).DirectoryName).GetFiles(new FileInfo(_inputFilePath).Name + ".*.bak").ToList();
+                    List<FileInfo> fileBackupItems = new DirectoryInfo(new FileInfo(_inputFilePath).DirectoryName).GetFiles(Path.GetFileName(_inputFilePath) + ".*.bak").ToList();
                     Log.LogWrite(string.Format("Count of backup files: '{0}'", fileBackupItems.Count));
 
                     if (!fileBackupItems.Any())
