@@ -34,7 +34,7 @@ namespace ScanAndReplaceText
             CurrentVersion
         }
 
-        private static readonly string _isoDirectoryLayout = ConfigurationManager.AppSettings["ConfigFiles"];
+        private static readonly string _configFiles = ConfigurationManager.AppSettings["ConfigFiles"];
         private static string _searchText = ConfigurationManager.AppSettings["SearchFor"];
         private static string _replaceText = ConfigurationManager.AppSettings["ReplaceWith"];
         private static string _logPath = ConfigurationManager.AppSettings["LogPath"];
@@ -197,7 +197,7 @@ namespace ScanAndReplaceText
                     // With no arguments, every ";"-separated path in the ConfigFiles setting is
                     // processed with the SearchFor and ReplaceWith settings. Here the SQL instance
                     // fallbacks never run.
-                    _inputFilePath = _isoDirectoryLayout;
+                    _inputFilePath = _configFiles;
                     string[] listOfFiles = _inputFilePath.Split(';');
                     foreach (string filePath in listOfFiles)
                     {
@@ -479,13 +479,13 @@ namespace ScanAndReplaceText
             try
             {
                 Action<SRTConfigurationObject> dumpData =
-                    (cola) =>
+                    (configObject) =>
                     {
                         var message = "[File: {0}] -- [Section(s): {1}]";
                         // Assumes every PathItem holds at least one ";". An entry without one
                         // throws here, and nothing in this method catches it.
-                        var fileName = cola.PathItem.Split(';')[0];
-                        Log.LogWrite(string.Format(message, fileName, cola.PathItem.Split(';')[1]));
+                        var fileName = configObject.PathItem.Split(';')[0];
+                        Log.LogWrite(string.Format(message, fileName, configObject.PathItem.Split(';')[1]));
                     };
 
                 _listSrtConfigObjects.ForEach(dumpData);
@@ -765,7 +765,7 @@ namespace ScanAndReplaceText
                 int lastIndexOfSeperator = newConnectionStringValue.LastIndexOf(';');  // remove last ;
                 newConnectionStringValue = newConnectionStringValue.Remove(lastIndexOfSeperator, 1);
 
-                var connectionStringNames =
+                var connectionStringAttributes =
                     backupWebConfigSection.Nodes()
                                           .OfType<XElement>()
                                           .Where(x => x.ToString().ToUpper().Contains("CONNECTIONSTRING") &&
@@ -773,7 +773,7 @@ namespace ScanAndReplaceText
                                           .Attributes()
                                           .Where(a => a.Name.LocalName.ToUpper().Equals("CONNECTIONSTRING")).ToList();
 
-                connectionStringNames[0].Value = newConnectionStringValue;
+                connectionStringAttributes[0].Value = newConnectionStringValue;
             }
             finally
             {
@@ -1185,23 +1185,23 @@ namespace ScanAndReplaceText
                 XElement configSection = XElement.Load(filePath);
                 string targetAppSettingsElement = string.Empty;
                 bool foundTargetElement = false;
-                foreach (var urlNode in from element in configSection.Descendants("appSettings")
+                foreach (var appSettingsNode in from element in configSection.Descendants("appSettings")
                                         where null != element
                                         select element)
                 {
-                    IEnumerable<XElement> urlItems = urlNode.Descendants();
-                    if(urlItems != null)
+                    IEnumerable<XElement> appSettingsItems = appSettingsNode.Descendants();
+                    if(appSettingsItems != null)
                     {
-                        foreach (var urlItem in from XElement e in urlItems where e != null select e)
+                        foreach (var appSettingsItem in from XElement e in appSettingsItems where e != null select e)
                         {
-                            var keyAttribute = urlItem.Attribute("key");
+                            var keyAttribute = appSettingsItem.Attribute("key");
 
                             // Keys are compared case-sensitively. Only the first element with a
                             // matching key, across all appSettings sections, is returned.
                             foundTargetElement = keyAttribute != null && keyAttribute.Value.Equals(keyName);
                             if (foundTargetElement)
                             {
-                                targetAppSettingsElement = urlItem.ToString();
+                                targetAppSettingsElement = appSettingsItem.ToString();
                                 break;
                             }
                         }
