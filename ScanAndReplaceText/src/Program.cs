@@ -1,12 +1,10 @@
 using System;
 using System.Configuration;
 using System.Diagnostics.CodeAnalysis;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Threading;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Xml.Linq;
@@ -305,9 +303,7 @@ namespace ScanAndReplaceText
                 else
                 {
                     Log.LogWrite(string.Format("Invalid character: start['{0}']end", cur));
-                    // The counter is local to this call, so the interlocked increment behaves the
-                    // same as a plain ++ here.
-                    Interlocked.Increment(ref specialCharCount);
+                    specialCharCount++;
                 }
             }
             Log.LogWrite(string.Format("Number of invalid characters found in string: {0}", specialCharCount));
@@ -410,8 +406,6 @@ namespace ScanAndReplaceText
             {
                 Log.LogWrite(string.Format("Exit {0}()...", MethodBase.GetCurrentMethod().Name));
             }
-            return;
-
         }
 
         /// <summary>
@@ -609,7 +603,7 @@ namespace ScanAndReplaceText
                                                       .Where(x => x.ToString().ToUpper().Contains("CONNECTIONSTRING"))
                                                       .Attributes().Where(a => a.Name.LocalName.ToUpper().Equals("NAME"));
 
-                            foreach(var node in connectionStringNames.ToList().Where(i => !string.IsNullOrEmpty(i.Value)))
+                            foreach(var node in connectionStringNames.Where(i => !string.IsNullOrEmpty(i.Value)))
                             {
                                 FixBackupConnectionString(ref newWebConfigSection, ref backupWebConfigSection, node.Value);
                             }
@@ -795,8 +789,8 @@ namespace ScanAndReplaceText
                         // Keys are compared trimmed and ignoring case on the text before the first
                         // "=". A backup item whose key is an empty string also counts as "not found".
                         var newItemExists = backupWebConfigSection.FirstOrDefault(oldItem => oldItem.Split('=')[0]
-                                                    .ToString(CultureInfo.InvariantCulture).Trim()
-                                                    .Equals(newItem.Split('=')[0].ToString(CultureInfo.InvariantCulture).Trim(), StringComparison.OrdinalIgnoreCase));
+                                                    .Trim()
+                                                    .Equals(newItem.Split('=')[0].Trim(), StringComparison.OrdinalIgnoreCase));
 
                         if (string.IsNullOrEmpty(newItemExists))
                         {
@@ -907,7 +901,7 @@ namespace ScanAndReplaceText
 
                 // Config entries take precedence. The built-in list is used only when the section
                 // is missing or empty.
-                if (_listSrtConfigObjects.ToList().Any() == false)
+                if (_listSrtConfigObjects.Any() == false)
                 {
                     _listSrtConfigObjects = GetHardCodedListOfConfigObjects();
                     Log.LogWrite("Config file section count (recount): " + _listSrtConfigObjects.Count);
@@ -1151,12 +1145,10 @@ namespace ScanAndReplaceText
 
         private static string GetElementText(string input)
         {
-            var sb = new StringBuilder();
-
             if (string.IsNullOrEmpty(input))
             {
                 Log.LogWrite("Input string is empty.");
-                return sb.ToString();
+                return string.Empty;
             }
 
             // The pattern matches any run of characters, so the whole non-empty input is returned
@@ -1166,9 +1158,9 @@ namespace ScanAndReplaceText
 
             if (match != null)
             {
-                return sb.Append(match.Value).ToString();
+                return match.Value;
             }
-            return sb.ToString();
+            return string.Empty;
         }
 
         private static string ParseWebConfigAppSettingsElement(string keyName, string filePath)
@@ -1192,7 +1184,7 @@ namespace ScanAndReplaceText
                     IEnumerable<XElement> appSettingsItems = appSettingsNode.Descendants();
                     if(appSettingsItems != null)
                     {
-                        foreach (var appSettingsItem in from XElement e in appSettingsItems where e != null select e)
+                        foreach (var appSettingsItem in from e in appSettingsItems where e != null select e)
                         {
                             var keyAttribute = appSettingsItem.Attribute("key");
 

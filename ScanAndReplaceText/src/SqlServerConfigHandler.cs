@@ -118,7 +118,7 @@ namespace ScanAndReplaceText
 
                 // Searches only the top level of the target drive root.
                 IEnumerable<FileInfo> sqlEvidenceFilesFound = new DirectoryInfo(targetDrive).GetFiles(@"*InstalledSQLStandard*.*").Where(f => f != null);
-                FileInfo[] fileInfos = sqlEvidenceFilesFound as FileInfo[] ?? sqlEvidenceFilesFound.ToArray();
+                FileInfo[] fileInfos = sqlEvidenceFilesFound.ToArray();
                 if (fileInfos.Any())
                 {
                     foreach (var sqlEvidenceFile in fileInfos.Where(fileInfo => File.Exists(fileInfo.FullName)))
@@ -137,7 +137,7 @@ namespace ScanAndReplaceText
                 {
                     Log.LogWrite($@"SQL Standard evidence file not found...will look for SQL Express evidence file.");
                     sqlEvidenceFilesFound = new DirectoryInfo(targetDrive).GetFiles(@"*InstalledSQLExpress*.*").Where(f => f != null);
-                    IEnumerable<FileInfo> fileInfosEnumerable = sqlEvidenceFilesFound as FileInfo[] ?? sqlEvidenceFilesFound.ToArray();
+                    IEnumerable<FileInfo> fileInfosEnumerable = sqlEvidenceFilesFound.ToArray();
                     if (fileInfosEnumerable.Any())
                     {
                         foreach (var sqlEvidenceFile in fileInfosEnumerable.Where(fileInfo => File.Exists(fileInfo.FullName)))
@@ -407,7 +407,7 @@ namespace ScanAndReplaceText
                     ErrorHandler.CreateExceptionDetailMessage(ex);
                 }
 
-                Log.LogWrite(!string.IsNullOrEmpty(instanceName) && isInstanceNameLegacy != false
+                Log.LogWrite(!string.IsNullOrEmpty(instanceName) && isInstanceNameLegacy
                     ? $@"Instance name (legacy): {instanceName}"
                     : $@"Nothing in legacy - will use {instanceName}");
             }
@@ -501,8 +501,7 @@ namespace ScanAndReplaceText
             Log.LogWrite($@"Enter {MethodInfo.GetCurrentMethod().Name}()...");
             try
             {
-                string msg = $@"Getting variable '{variableName}' from the Registry.";
-                Log.LogWrite(msg);
+                Log.LogWrite($@"Getting variable '{variableName}' from the Registry.");
 
                 var result = GetRegistryVariableValue(registryKey, variableName);
                 Log.LogWrite($@"Value of variable '{result.RegistryKeyName}' from the Registry:  '{result.RegistryKeyValue}'");
