@@ -603,7 +603,7 @@ namespace ScanAndReplaceText
                                                       .Where(x => x.ToString().ToUpper().Contains("CONNECTIONSTRING"))
                                                       .Attributes().Where(a => a.Name.LocalName.ToUpper().Equals("NAME"));
 
-                            foreach(var node in connectionStringNames.Where(i => !string.IsNullOrEmpty(i.Value)))
+                            foreach(var node in connectionStringNames.ToList().Where(i => !string.IsNullOrEmpty(i.Value)))
                             {
                                 FixBackupConnectionString(ref newWebConfigSection, ref backupWebConfigSection, node.Value);
                             }
